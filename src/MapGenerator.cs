@@ -166,11 +166,12 @@ public class MapGenerator : MonoBehaviour
                 while(!found)
                 {
                     Debug.Log("Valid");
-                    // With nothing placed yet, the first point is only recorded and no prefab is
-                    // instantiated for it.
                     if(objectList.Count == 0)
                     {
                         found = true;
+                        Transform t = Instantiate(gold);
+                        t.SetParent(allGolds.transform);
+                        t.position = v;
                         objectList.Add(v);
                     }
                     else
@@ -224,6 +225,9 @@ public class MapGenerator : MonoBehaviour
                     if(objectList.Count == 0)
                     {
                         found = true;
+                        Transform t = Instantiate(diamond);
+                        t.SetParent(allDiamonds.transform);
+                        t.position = v;
                         objectList.Add(v);
                     }
                     else
@@ -272,6 +276,9 @@ public class MapGenerator : MonoBehaviour
                     if(objectList.Count == 0)
                     {
                         found = true;
+                        Transform t = Instantiate(coal);
+                        t.SetParent(allCoals.transform);
+                        t.position = v;
                         objectList.Add(v);
                     }
                     else
@@ -319,6 +326,9 @@ public class MapGenerator : MonoBehaviour
                     if(objectList.Count == 0)
                     {
                         found = true;
+                        Transform t = Instantiate(heart);
+                        t.SetParent(allHearts.transform);
+                        t.position = v;
                         objectList.Add(v);
                     }
                     else
@@ -366,6 +376,9 @@ public class MapGenerator : MonoBehaviour
                     if(objectList.Count == 0)
                     {
                         found = true;
+                        Transform t = Instantiate(meteor);
+                        t.SetParent(allMeteors.transform);
+                        t.position = v;
                         objectList.Add(v);
                     }
                     else
@@ -413,6 +426,9 @@ public class MapGenerator : MonoBehaviour
                     if(objectList.Count == 0)
                     {
                         found = true;
+                        Transform t = Instantiate(root);
+                        t.SetParent(allRoots.transform);
+                        t.position = v;
                         objectList.Add(v);
                     }
                     else
@@ -460,6 +476,9 @@ public class MapGenerator : MonoBehaviour
                     if(objectList.Count == 0)
                     {
                         found = true;
+                        Transform t = Instantiate(ruby);
+                        t.SetParent(allRubies.transform);
+                        t.position = v;
                         objectList.Add(v);
                     }
                     else
@@ -508,6 +527,9 @@ public class MapGenerator : MonoBehaviour
                     if(objectList.Count == 0)
                     {
                         found = true;
+                        Transform t = Instantiate(snake);
+                        t.SetParent(allSnakes.transform);
+                        t.position = v;
                         objectList.Add(v);
                     }
                     else
@@ -556,6 +578,9 @@ public class MapGenerator : MonoBehaviour
                     if(objectList.Count == 0)
                     {
                         found = true;
+                        Transform t = Instantiate(map);
+                        t.SetParent(allMaps.transform);
+                        t.position = v;
                         objectList.Add(v);
                     }
                     else

@@ -299,10 +299,12 @@ public class StoreManager : MonoBehaviour
 
     private void Initialize()
     {
-        // Upgrade buttons pass no price, so the default 0 is used. Since neither "Weapon" nor
-        // "Armor" matches a case in BuyPower, those clicks only trigger the refresh.
-        weaponObject.GetChild(2).GetComponent<Button>().onClick.AddListener(() => BuyPower("Weapon"));
-        armorObject.GetChild(2).GetComponent<Button>().onClick.AddListener(() => BuyPower("Armor"));
+        // Upgrade buttons buy the next level's item at the current level's price, both read when
+        // clicked. Initialize runs on every store opening, so the old listeners are cleared first.
+        weaponObject.GetChild(2).GetComponent<Button>().onClick.RemoveAllListeners();
+        armorObject.GetChild(2).GetComponent<Button>().onClick.RemoveAllListeners();
+        weaponObject.GetChild(2).GetComponent<Button>().onClick.AddListener(() => BuyPower(weaponNames[PlayerPrefs.GetInt("Weapon") + 1], weaponPrices[PlayerPrefs.GetInt("Weapon")]));
+        armorObject.GetChild(2).GetComponent<Button>().onClick.AddListener(() => BuyPower(armorNames[PlayerPrefs.GetInt("Armor") + 1], armorPrices[PlayerPrefs.GetInt("Armor")]));
 
         // Each shop entry must carry a Unit component. Child 0 is its title text and child 2 is
         // its button, whose child 0 is the label.
