@@ -101,6 +101,15 @@ public static class Program
     {
         Vector3 p = go.transform.position;
         StringBuilder text = new StringBuilder(string.Format(CultureInfo.InvariantCulture, "{0}{1} [{2}] ({3:0.##}, {4:0.##})", indent, go.name, go.activeInHierarchy ? "active" : "inactive", p.x, p.y));
+        if (go.transform.localEulerAngles.z != 0)
+        {
+            text.AppendFormat(CultureInfo.InvariantCulture, " turned {0:0}", go.transform.localEulerAngles.z);
+        }
+        RectTransform rect = go.GetComponent<RectTransform>();
+        if (rect != null)
+        {
+            text.AppendFormat(CultureInfo.InvariantCulture, " anchored ({0:0.##}, {1:0.##})", rect.anchoredPosition.x, rect.anchoredPosition.y);
+        }
         Text label = go.GetComponent<Text>();
         Image image = go.GetComponent<Image>();
         Button button = go.GetComponent<Button>();
@@ -108,11 +117,11 @@ public static class Program
         AudioSource source = go.GetComponent<AudioSource>();
         if (label != null)
         {
-            text.Append(" text \"" + label.text + "\"");
+            text.AppendFormat(CultureInfo.InvariantCulture, " text \"{0}\" alpha {1:0.##}", label.text, label.color.a);
         }
         if (image != null)
         {
-            text.AppendFormat(CultureInfo.InvariantCulture, " fill {0:0.##}", image.fillAmount);
+            text.AppendFormat(CultureInfo.InvariantCulture, " fill {0:0.##} alpha {1:0.##}", image.fillAmount, image.color.a);
             text.Append(image.sprite != null ? " sprite " + image.sprite.name : "");
         }
         if (button != null)

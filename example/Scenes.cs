@@ -428,6 +428,8 @@ public static class Scenes
         GameObject go = new GameObject { name = name };
         go.transform.SetParent(parent);
         go.transform.localPosition = new Vector3(x, y, 0);
+        go.transform.localRotation = Quaternion.identity;
+        go.transform.localScale = Vector3.one;
         return go;
     }
 
