@@ -145,6 +145,7 @@ namespace UnityEngine
             }
             sceneIndex = index;
             Build(scenes[index].Value);
+            FlushDestroys();
             SceneLoaded?.Invoke(scenes[index].Key);
         }
 
@@ -248,11 +249,7 @@ namespace UnityEngine
             Broadcast("Update");
             RunCoroutines();
             RunRepeats();
-            foreach (Object obj in pendingDestroy.ToArray())
-            {
-                DestroyNow(obj);
-            }
-            pendingDestroy.Clear();
+            FlushDestroys();
             if (pendingScene.HasValue)
             {
                 int index = pendingScene.Value;
@@ -260,6 +257,18 @@ namespace UnityEngine
                 LoadScene(index);
             }
             Input.EndFrame();
+        }
+
+        /// <summary>
+        /// The end of the frame for what Destroy asked for, also when a scene load asked for it.
+        /// </summary>
+        private static void FlushDestroys()
+        {
+            foreach (Object obj in pendingDestroy.ToArray())
+            {
+                DestroyNow(obj);
+            }
+            pendingDestroy.Clear();
         }
 
         private static List<MonoBehaviour> Live()
