@@ -28,14 +28,12 @@ public abstract class CNAbstractController : MonoBehaviour
     {
         get
         {
-            for (Transform t = transform; t != null; t = t.parent)
+            Camera camera = null;
+            for (Transform t = transform; camera == null && t != null; t = t.parent)
             {
-                if (t.GetComponent<Camera>() != null)
-                {
-                    return t.GetComponent<Camera>();
-                }
+                camera = t.GetComponent<Camera>();
             }
-            return null;
+            return camera;
         }
     }
 

@@ -154,7 +154,7 @@ namespace UnityEngine
         /// </summary>
         public static List<GameObject> Objects
         {
-            get { return objects.FindAll(go => !go.destroyed); }
+            get { return new List<GameObject>(objects); }
         }
 
         public static void HoldKey(KeyCode key)
@@ -230,7 +230,8 @@ namespace UnityEngine
             realTime += seconds;
             time += seconds * Time.scale;
             Input.BeginFrame();
-            foreach (MonoBehaviour mb in Live())
+            List<MonoBehaviour> live = Live();
+            foreach (MonoBehaviour mb in live)
             {
                 if (!mb.started && Runs(mb))
                 {
@@ -243,10 +244,10 @@ namespace UnityEngine
             {
                 fixedAccumulator -= FixedStep;
                 Time.frameDelta = FixedStep;
-                Broadcast("FixedUpdate");
+                Broadcast(live, "FixedUpdate");
             }
             Time.frameDelta = seconds * Time.scale;
-            Broadcast("Update");
+            Broadcast(live, "Update");
             RunCoroutines();
             RunRepeats();
             FlushDestroys();
@@ -292,9 +293,13 @@ namespace UnityEngine
             return !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy;
         }
 
-        private static void Broadcast(string message)
+        /// <summary>
+        /// The frame's scripts; those added during the frame are not started yet, so they wait for
+        /// the next one anyway.
+        /// </summary>
+        private static void Broadcast(List<MonoBehaviour> live, string message)
         {
-            foreach (MonoBehaviour mb in Live())
+            foreach (MonoBehaviour mb in live)
             {
                 if (mb.started && Runs(mb))
                 {
@@ -382,7 +387,15 @@ namespace UnityEngine
         /// </summary>
         internal static void Awaken(GameObject go, bool activated)
         {
-            if (building || go.destroyed || !go.activeInHierarchy || !objects.Contains(go))
+            if (!building && objects.Contains(go))
+            {
+                AwakenTree(go, activated);
+            }
+        }
+
+        private static void AwakenTree(GameObject go, bool activated)
+        {
+            if (go.destroyed || !go.activeInHierarchy)
             {
                 return;
             }
@@ -407,7 +420,7 @@ namespace UnityEngine
             }
             foreach (Transform child in go.transform.children.ToArray())
             {
-                Awaken(child.gameObject, activated);
+                AwakenTree(child.gameObject, activated);
             }
         }
 

@@ -172,7 +172,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in Engine.objects)
             {
-                if (!go.destroyed && go.name == name && go.activeInHierarchy)
+                if (go.name == name && go.activeInHierarchy)
                 {
                     return go;
                 }

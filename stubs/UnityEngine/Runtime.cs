@@ -229,7 +229,7 @@ namespace UnityEngine
             {
                 foreach (Component c in go.components)
                 {
-                    if (c is Collider2D collider && collider.enabled && !go.destroyed && go.activeInHierarchy && collider.Overlaps(point, radius))
+                    if (c is Collider2D collider && collider.enabled && go.activeInHierarchy && collider.Overlaps(point, radius))
                     {
                         hits.Add(collider);
                     }
