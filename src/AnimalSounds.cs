@@ -8,11 +8,11 @@ public class AnimalSounds : MonoBehaviour
     public bool isSoundActive;
 
     /// <summary>
-    /// Starting this component writes Sound as 1, whatever was saved before.
+    /// Starting this component writes Sound as 1 when no choice was saved before.
     /// </summary>
     void Start()
     {
-        PlayerPrefs.SetInt("Sound", 1);
+        PlayerPrefs.SetInt("Sound", PlayerPrefs.GetInt("Sound", 1));
     }
 
     public void PlaySound(int animalSoundId)

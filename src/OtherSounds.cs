@@ -9,9 +9,9 @@ public class OtherSounds : MonoBehaviour
 
     void Start()
     {
-        // Caps the frame rate at 60 and writes Sound as 1 on every start.
+        // Caps the frame rate at 60 and writes Sound as 1 when no choice is saved yet.
         Application.targetFrameRate = 60;
-        PlayerPrefs.SetInt("Sound", 1);
+        PlayerPrefs.SetInt("Sound", PlayerPrefs.GetInt("Sound", 1));
     }
 
     public void PlaySound(int soundId)

@@ -207,12 +207,6 @@ public class PlayerController : MonoBehaviour
 				Time.deltaTime * 500.0f);
 		}
 
-
-		if (Input.GetKeyDown (KeyCode.S)) {
-			GameObject.Find ("ParentConf").transform.GetChild (0).GetComponent<parentConfirmation> ().init ();
-		} else if (Input.GetKeyDown (KeyCode.W)) {
-			GameObject.Find ("ParentConf").transform.GetChild (0).GetComponent<parentConfirmation> ().exit ();
-		}
 		if (coalMode) {
 			coalImage.gameObject.SetActive (true);
 		} else {
@@ -248,7 +242,8 @@ public class PlayerController : MonoBehaviour
 			}
 		}
 		// Pickups are found by overlapping the player position each physics step. Diamonds and
-		// gold are destroyed at once so they are counted only one time.
+		// gold have their collider turned off as they are taken, since Destroy waits for the end
+		// of the frame, so they are counted only one time.
 		Collider2D[] hitCols = Physics2D.OverlapCircleAll (transform.position, 0.2f);
 		for (int i=0; i<hitCols.Length; i++) {
 			if (hitCols [i].gameObject.tag == "Home") {
@@ -270,6 +265,7 @@ public class PlayerController : MonoBehaviour
 					EarnDiamond (10);
 					CreateTextMessage (hitCols [i].gameObject.transform.position, 10, false);
 				}
+				hitCols [i].enabled = false;
 				Destroy (hitCols [i].gameObject);
 			} else if (hitCols [i].gameObject.tag == "Gold") {
 				if (GameObject.Find ("S&M")) {
@@ -291,6 +287,7 @@ public class PlayerController : MonoBehaviour
 					EarnGold (25 * mult);
 					CreateTextMessage (hitCols [i].gameObject.transform.position, 25 * mult, true);
 				}
+				hitCols [i].enabled = false;
 				Destroy (hitCols [i].gameObject);
 			} else if (hitCols [i].gameObject.tag == "Root") {
 				// Turning off the collider stops the same hazard or pickup from firing again on
@@ -615,6 +612,11 @@ public class PlayerController : MonoBehaviour
 
 	void Update ()
 	{
+		if (Input.GetKeyDown (KeyCode.S)) {
+			GameObject.Find ("ParentConf").transform.GetChild (0).GetComponent<parentConfirmation> ().init ();
+		} else if (Input.GetKeyDown (KeyCode.W)) {
+			GameObject.Find ("ParentConf").transform.GetChild (0).GetComponent<parentConfirmation> ().exit ();
+		}
 		GameObject.Find ("Char").transform.GetChild (1).GetComponent<Animator> ().speed = targetDigVolume;
 
 		// Above y 3.25 the miner walks on the surface. The walking sprite is shown, the heading

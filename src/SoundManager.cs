@@ -12,7 +12,7 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     void Start()
     {
-        PlayerPrefs.SetInt("Sound", 1);
+        PlayerPrefs.SetInt("Sound", PlayerPrefs.GetInt("Sound", 1));
         isSoundActive = true;
     }
 

@@ -172,9 +172,11 @@ public class StoreManager : MonoBehaviour
                 break;
         }
         // The counts and affordable buttons change after a purchase, so the item and upgrade
-        // panels are redrawn.
+        // panels and the armor and weapon lists are redrawn.
         CheckItems();
         CheckPowers();
+        CheckArmors();
+        CheckWeapons();
     }
 
     private void CheckItems()
@@ -260,6 +262,7 @@ public class StoreManager : MonoBehaviour
             weaponObject.GetChild(0).GetComponent<Image>().sprite = weaponSprites[PlayerPrefs.GetInt("Weapon")];
             weaponObject.GetChild(1).GetComponent<Text>().text = weaponNames[PlayerPrefs.GetInt("Weapon") + 1];
             weaponObject.GetChild(2).GetChild(0).GetComponent<Text>().text = "Yükselt " + weaponPrices[PlayerPrefs.GetInt("Weapon")];
+            weaponObject.GetChild(2).GetChild(1).gameObject.SetActive(true);
             // The upgrade button is enabled only when the real gold balance covers the shown
             // price, not the balance still counting on screen.
             if (targetGold >= weaponPrices[PlayerPrefs.GetInt("Weapon")])
@@ -286,6 +289,7 @@ public class StoreManager : MonoBehaviour
             armorObject.GetChild(0).GetComponent<Image>().sprite = armorSprites[PlayerPrefs.GetInt("Armor")];
             armorObject.GetChild(1).GetComponent<Text>().text = armorNames[PlayerPrefs.GetInt("Armor") + 1];
             armorObject.GetChild(2).GetChild(0).GetComponent<Text>().text = "Yükselt " + armorPrices[PlayerPrefs.GetInt("Armor")];
+            armorObject.GetChild(2).GetChild(1).gameObject.SetActive(true);
             if (targetGold >= armorPrices[PlayerPrefs.GetInt("Armor")])
             {
                 armorObject.GetChild(2).GetComponent<Button>().interactable = true;
@@ -300,7 +304,8 @@ public class StoreManager : MonoBehaviour
     private void Initialize()
     {
         // Upgrade buttons buy the next level's item at the current level's price, both read when
-        // clicked. Initialize runs on every store opening, so the old listeners are cleared first.
+        // clicked. Initialize runs on every store opening, so the old listeners of these and of
+        // the entry buttons are cleared first.
         weaponObject.GetChild(2).GetComponent<Button>().onClick.RemoveAllListeners();
         armorObject.GetChild(2).GetComponent<Button>().onClick.RemoveAllListeners();
         weaponObject.GetChild(2).GetComponent<Button>().onClick.AddListener(() => BuyPower(weaponNames[PlayerPrefs.GetInt("Weapon") + 1], weaponPrices[PlayerPrefs.GetInt("Weapon")]));
@@ -313,6 +318,7 @@ public class StoreManager : MonoBehaviour
             Transform tr = contentPanel.GetChild(i);
             string currentUnit = contentPanel.GetChild(i).GetComponent<Unit>().unitName;
             int currentPrice = contentPanel.GetChild(i).GetComponent<Unit>().price;
+            tr.GetChild(2).GetComponent<Button>().onClick.RemoveAllListeners();
 
             // The title shows the GameObject name, while ownership and selection use
             // Unit.unitName, so the two can differ.
@@ -339,6 +345,7 @@ public class StoreManager : MonoBehaviour
             Transform tr = contentPanelArmor.GetChild(i);
             string currentUnit = contentPanelArmor.GetChild(i).GetComponent<Unit>().unitName;
             int currentPrice = contentPanelArmor.GetChild(i).GetComponent<Unit>().price;
+            tr.GetChild(2).GetComponent<Button>().onClick.RemoveAllListeners();
 
             if (PlayerPrefs.GetInt(currentUnit) == 1)
             {
@@ -362,6 +369,7 @@ public class StoreManager : MonoBehaviour
             Transform tr = contentPanelWeapon.GetChild(i);
             string currentUnit = contentPanelWeapon.GetChild(i).GetComponent<Unit>().unitName;
             int currentPrice = contentPanelWeapon.GetChild(i).GetComponent<Unit>().price;
+            tr.GetChild(2).GetComponent<Button>().onClick.RemoveAllListeners();
 
             if (PlayerPrefs.GetInt(currentUnit) == 1)
             {

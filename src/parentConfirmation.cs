@@ -64,6 +64,7 @@ public class parentConfirmation : MonoBehaviour {
 		exitColor = transform.GetChild(1).gameObject.GetComponent<Image>().color;
 
 
+		transform.GetChild(1).gameObject.GetComponent<Button>().onClick.RemoveAllListeners();
 		transform.GetChild(1).gameObject.GetComponent<Button>().onClick.AddListener(() => {exit();});
 
 

@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,6 +13,8 @@ public class FlowTests : GameTest
     [Fact]
     public void MenuWritesDefaultsOnFirstLaunchOnly()
     {
+        string prefs = Path.GetTempFileName();
+        Scenes.Register(prefs);
         Engine.LoadScene(Menu);
         Assert.Equal(1, PlayerPrefs.GetInt("Music"));
         Assert.Equal(1, PlayerPrefs.GetInt("Sound"));
@@ -20,14 +23,19 @@ public class FlowTests : GameTest
         Assert.Equal("Boyo", PlayerPrefs.GetString("Unit"));
         Engine.Step(0.02f);
         Assert.True(Click("Music"));
+        Assert.True(Click("Sound"));
         PlayerPrefs.SetString("Unit", "Pamuk");
 
+        Scenes.Register(prefs);
         Engine.LoadScene(Menu);
         Engine.Wait(0.1f);
+        File.Delete(prefs);
 
         Assert.Equal(0, PlayerPrefs.GetInt("Music"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
         Assert.Equal("Pamuk", PlayerPrefs.GetString("Unit"));
         Assert.True(Off("Music").activeSelf);
+        Assert.True(Off("Sound").activeSelf);
     }
 
     [Fact]

@@ -170,6 +170,7 @@ public class PlayTests : GameTest
         Assert.True(gold == null);
         Assert.Equal("6", Find("GoldCount").GetComponent<Text>().text);
         Drop("Diamond");
+        Engine.Step(0.04f);
         Engine.Wait(0.2f);
         Assert.Equal("25", Find("GoldCount").GetComponent<Text>().text);
         Assert.Equal(10, PlayerPrefs.GetInt("Diamond"));

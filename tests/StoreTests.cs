@@ -60,9 +60,10 @@ public class StoreTests : GameTest
     [InlineData("Radar", 100)]
     public void BuyingAnItemCountsItAndChargesGold(string item, int price)
     {
-        OpenStore(500, 0);
+        OpenStore(349, 0);
         Transform badge = Find("Buy " + item).transform.GetChild(2);
         Assert.False(badge.gameObject.activeSelf);
+        Assert.True(Interactable("Buy Çelik Eldiven"));
         Assert.True(Click("Tab Items"));
 
         Assert.True(Click("Buy " + item));
@@ -70,9 +71,11 @@ public class StoreTests : GameTest
         Assert.True(badge.gameObject.activeSelf);
         Assert.Equal("1", badge.GetChild(0).GetComponent<Text>().text);
         Assert.Equal(1, PlayerPrefs.GetInt(item));
-        Assert.Equal(500 - price, PlayerPrefs.GetInt("Gold"));
+        Assert.False(Interactable("Buy Çelik Eldiven"));
+        Assert.False(Interactable("Buy Çelik Zırh"));
+        Assert.Equal(349 - price, PlayerPrefs.GetInt("Gold"));
         Engine.Wait(1);
-        Assert.Equal((500 - price).ToString(), Get<Text>("StoreGold").text);
+        Assert.Equal((349 - price).ToString(), Get<Text>("StoreGold").text);
     }
 
     [Theory]

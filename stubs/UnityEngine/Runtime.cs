@@ -106,11 +106,11 @@ namespace UnityEngine
             }
         }
 
-        public static int GetInt(string key)
+        public static int GetInt(string key, int defaultValue = 0)
         {
             string value;
             int number;
-            return values.TryGetValue(key, out value) && int.TryParse(value, out number) ? number : 0;
+            return values.TryGetValue(key, out value) && int.TryParse(value, out number) ? number : defaultValue;
         }
 
         public static void SetInt(string key, int value)
