@@ -12,7 +12,7 @@ public class StoreManager : MonoBehaviour
     public Transform mainCanvas;
     public Transform CNcamera;
     public Transform pauseButton;
-    // Bölümler
+    // Store sections
     public Transform contentPanel;
     public Transform contentPanelArmor;
     public Transform contentPanelWeapon;
@@ -222,7 +222,7 @@ public class StoreManager : MonoBehaviour
         {
             radarObject.GetChild(2).gameObject.SetActive(false);
         }
-        // Button khoa
+        // Items the balance cannot cover are locked.
         if (targetGold >= 50)
             carrotObject.GetComponent<Button>().interactable = true;
         else
@@ -329,17 +329,17 @@ public class StoreManager : MonoBehaviour
                 tr.GetChild(2).GetComponent<Button>().interactable = false;
                 Button bt = tr.GetChild(2).GetComponent<Button>();
                 bt.interactable = true;
-                bt.onClick.AddListener(() => BuyItem(currentUnit, currentPrice));
+                bt.onClick.AddListener(() => BuyUnit(currentUnit, currentPrice));
             }
             else
             {
                 tr.GetChild(2).GetChild(0).GetComponent<Text>().text = currentPrice.ToString();
                 Button bt = tr.GetChild(2).GetComponent<Button>();
                 bt.interactable = true;
-                bt.onClick.AddListener(() => BuyItem(currentUnit, currentPrice));
+                bt.onClick.AddListener(() => BuyUnit(currentUnit, currentPrice));
             }
         }
-        // 4 Armor itme
+        // Armor entries
         for (int i = 0; i < contentPanelArmor.childCount; i++)
         {
             Transform tr = contentPanelArmor.GetChild(i);
@@ -363,7 +363,7 @@ public class StoreManager : MonoBehaviour
                 bt.onClick.AddListener(() => BuyPower(currentUnit, currentPrice));
             }
         }
-        // Öğe 4 silahları
+        // Weapon entries
         for (int i = 0; i < contentPanelWeapon.childCount; i++)
         {
             Transform tr = contentPanelWeapon.GetChild(i);
@@ -392,12 +392,12 @@ public class StoreManager : MonoBehaviour
     /// <summary>
     /// The second argument is the amount of gold subtracted on a first purchase; the listeners pass
     /// the Unit price into it. If the item is already owned, it is equipped with no charge. The
-    /// Armor and Weapon levels set here (1 to 4) must match the equalToIndex values in CheckArmors
+    /// Armor and Weapon levels set here (1 to 4) must match the itemLevel values in CheckArmors
     /// and CheckWeapons.
     /// </summary>
-    void BuyPower(string powerName, int index = 0)
+    void BuyPower(string powerName, int price = 0)
     {
-        Debug.Log("Buy: " + powerName + " - " + index);
+        Debug.Log("Buy: " + powerName + " - " + price);
         switch (powerName)
         {
             case "Bez Zırh":
@@ -411,7 +411,7 @@ public class StoreManager : MonoBehaviour
                 {
                     // Gold is saved right away after it is subtracted, so the purchase is kept
                     // even if the store is never closed normally.
-                    targetGold -= index;
+                    targetGold -= price;
                     PlayerPrefs.SetInt("Gold", (int)targetGold);
                     PlayerPrefs.SetInt(powerName, 1);
                     PlayerPrefs.SetInt("Armor", 1);
@@ -428,7 +428,7 @@ public class StoreManager : MonoBehaviour
                 }
                 else
                 {
-                    targetGold -= index;
+                    targetGold -= price;
                     PlayerPrefs.SetInt("Gold", (int)targetGold);
                     PlayerPrefs.SetInt(powerName, 1);
                     PlayerPrefs.SetInt("Armor", 2);
@@ -445,7 +445,7 @@ public class StoreManager : MonoBehaviour
                 }
                 else
                 {
-                    targetGold -= index;
+                    targetGold -= price;
                     PlayerPrefs.SetInt("Gold", (int)targetGold);
                     PlayerPrefs.SetInt(powerName, 1);
                     PlayerPrefs.SetInt("Armor", 3);
@@ -462,7 +462,7 @@ public class StoreManager : MonoBehaviour
                 }
                 else
                 {
-                    targetGold -= index;
+                    targetGold -= price;
                     PlayerPrefs.SetInt("Gold", (int)targetGold);
                     PlayerPrefs.SetInt(powerName, 1);
                     PlayerPrefs.SetInt("Armor", 4);
@@ -479,7 +479,7 @@ public class StoreManager : MonoBehaviour
                 }
                 else
                 {
-                    targetGold -= index;
+                    targetGold -= price;
                     PlayerPrefs.SetInt("Gold", (int)targetGold);
                     PlayerPrefs.SetInt(powerName, 1);
                     PlayerPrefs.SetInt("Weapon", 1);
@@ -496,7 +496,7 @@ public class StoreManager : MonoBehaviour
                 }
                 else
                 {
-                    targetGold -= index;
+                    targetGold -= price;
                     PlayerPrefs.SetInt("Gold", (int)targetGold);
                     PlayerPrefs.SetInt(powerName, 1);
                     PlayerPrefs.SetInt("Weapon", 2);
@@ -513,7 +513,7 @@ public class StoreManager : MonoBehaviour
                 }
                 else
                 {
-                    targetGold -= index;
+                    targetGold -= price;
                     PlayerPrefs.SetInt("Gold", (int)targetGold);
                     PlayerPrefs.SetInt(powerName, 1);
                     PlayerPrefs.SetInt("Weapon", 3);
@@ -530,7 +530,7 @@ public class StoreManager : MonoBehaviour
                 }
                 else
                 {
-                    targetGold -= index;
+                    targetGold -= price;
                     PlayerPrefs.SetInt("Gold", (int)targetGold);
                     PlayerPrefs.SetInt(powerName, 1);
                     PlayerPrefs.SetInt("Weapon", 4);
@@ -560,20 +560,20 @@ public class StoreManager : MonoBehaviour
             int currentPrice = contentPanelArmor.GetChild(i).GetComponent<Unit>().price;
             // This stays 0 for any name not listed, so such an item never shows as equipped, since
             // 0 is never stored as an armor level by BuyPower.
-            int equalToIndex = 0;
+            int itemLevel = 0;
             switch (currentUnit)
             {
                 case "Bez Zırh":
-                    equalToIndex = 1;
+                    itemLevel = 1;
                     break;
                 case "Bakır Zırh":
-                    equalToIndex = 2;
+                    itemLevel = 2;
                     break;
                 case "Demir Zırh":
-                    equalToIndex = 3;
+                    itemLevel = 3;
                     break;
                 case "Çelik Zırh":
-                    equalToIndex = 4;
+                    itemLevel = 4;
                     break;
                 default:
                     break;
@@ -582,7 +582,7 @@ public class StoreManager : MonoBehaviour
             // owned show their price and can be clicked only if targetGold covers it.
             if (PlayerPrefs.GetInt(currentUnit) == 1)
             {
-                if (PlayerPrefs.GetInt("Armor") == equalToIndex)
+                if (PlayerPrefs.GetInt("Armor") == itemLevel)
                 {
                     tr.GetChild(2).GetChild(0).GetComponent<Text>().text = "Kullanılıyor";
                     tr.GetChild(2).GetComponent<Button>().interactable = false;
@@ -621,27 +621,27 @@ public class StoreManager : MonoBehaviour
             int currentPrice = contentPanelWeapon.GetChild(i).GetComponent<Unit>().price;
             // Same mapping as in BuyPower: gloves from Tahta to Çelik map to Weapon levels 1 to 4.
             // Unknown names stay 0.
-            int equalToIndex = 0;
+            int itemLevel = 0;
             switch (currentUnit)
             {
                 case "Tahta Eldiven":
-                    equalToIndex = 1;
+                    itemLevel = 1;
                     break;
                 case "Bakır Eldiven":
-                    equalToIndex = 2;
+                    itemLevel = 2;
                     break;
                 case "Demir Eldiven":
-                    equalToIndex = 3;
+                    itemLevel = 3;
                     break;
                 case "Çelik Eldiven":
-                    equalToIndex = 4;
+                    itemLevel = 4;
                     break;
                 default:
                     break;
             }
             if (PlayerPrefs.GetInt(currentUnit) == 1)
             {
-                if (PlayerPrefs.GetInt("Weapon") == equalToIndex)
+                if (PlayerPrefs.GetInt("Weapon") == itemLevel)
                 {
                     tr.GetChild(2).GetChild(0).GetComponent<Text>().text = "Kullanılıyor";
                     tr.GetChild(2).GetComponent<Button>().interactable = false;
@@ -716,7 +716,7 @@ public class StoreManager : MonoBehaviour
     /// Diamonds are charged only when the character is not yet owned, so clicking an owned
     /// character just selects it. The selection is saved either way.
     /// </summary>
-    private void BuyItem(string unitName, int price)
+    private void BuyUnit(string unitName, int price)
     {
         if (PlayerPrefs.GetInt(unitName) == 0)
         {
