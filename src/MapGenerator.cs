@@ -148,9 +148,9 @@ public class MapGenerator : MonoBehaviour
     }
     
     /// <summary>
-    /// Places goldCounts[i] golds in each band i; the index parameter is not used.
+    /// Places goldCounts[i] golds in each band i; countPerBand is not used.
     /// </summary>
-    void SetGolds(int index)
+    void SetGolds(int countPerBand)
     {
         // Loops over bands, not edges, which is why it stops one short of positions.Length.
         for (int i = 0; i < positions.Length-1; i++)
@@ -192,7 +192,7 @@ public class MapGenerator : MonoBehaviour
                             {
                                 found = true;
                                 Transform t = Instantiate(gold);
-                                t.transform.SetParent(allGolds.transform);
+                                t.SetParent(allGolds.transform);
                                 t.position = v;
                                 // Adding grows objectList.Count, but found is now true, so the
                                 // next iteration breaks on the new point's zero distance and
@@ -209,7 +209,7 @@ public class MapGenerator : MonoBehaviour
     /// <summary>
     /// Same placement rule as SetGolds, with per-band counts taken from diamondCounts.
     /// </summary>
-    void SetDiamonds(int index)
+    void SetDiamonds(int countPerBand)
     {
         for (int i = 0; i < positions.Length-1; i++)
         {
@@ -257,14 +257,14 @@ public class MapGenerator : MonoBehaviour
     }
 
     /// <summary>
-    /// Places index coals in every band, so the total is index * (positions.Length - 1); with 3
-    /// bands, SetCoals(5) places 15.
+    /// Places countPerBand coals in every band, so the total is countPerBand * (positions.Length - 1);
+    /// with 3 bands, SetCoals(5) places 15.
     /// </summary>
-    void SetCoals(int index)
+    void SetCoals(int countPerBand)
     {
         for (int i = 0; i < positions.Length-1; i++)
         {
-            for(int j=0;j<index;j++)
+            for(int j=0;j<countPerBand;j++)
             {
                 float x = Random.Range(xLeft,xRight);
                 float y = Random.Range(positions[i],positions[i+1]);
@@ -308,13 +308,13 @@ public class MapGenerator : MonoBehaviour
     }
     
     /// <summary>
-    /// Same rule as SetCoals: index hearts per band.
+    /// Same rule as SetCoals: countPerBand hearts per band.
     /// </summary>
-    void SetHearts(int index)
+    void SetHearts(int countPerBand)
     {
         for (int i = 0; i < positions.Length-1; i++)
         {
-            for(int j=0;j<index;j++)
+            for(int j=0;j<countPerBand;j++)
             {
                 float x = Random.Range(xLeft,xRight);
                 float y = Random.Range(positions[i],positions[i+1]);
@@ -358,13 +358,13 @@ public class MapGenerator : MonoBehaviour
     }
     
     /// <summary>
-    /// Same rule as SetCoals: index meteors per band.
+    /// Same rule as SetCoals: countPerBand meteors per band.
     /// </summary>
-    void SetMeteors(int index)
+    void SetMeteors(int countPerBand)
     {
         for (int i = 0; i < positions.Length-1; i++)
         {
-            for(int j=0;j<index;j++)
+            for(int j=0;j<countPerBand;j++)
             {
                 float x = Random.Range(xLeft,xRight);
                 float y = Random.Range(positions[i],positions[i+1]);
@@ -408,13 +408,13 @@ public class MapGenerator : MonoBehaviour
     }
     
     /// <summary>
-    /// Same rule as SetCoals: index roots per band.
+    /// Same rule as SetCoals: countPerBand roots per band.
     /// </summary>
-    void SetRoots(int index)
+    void SetRoots(int countPerBand)
     {
         for (int i = 0; i < positions.Length-1; i++)
         {
-            for(int j=0;j<index;j++)
+            for(int j=0;j<countPerBand;j++)
             {
                 float x = Random.Range(xLeft,xRight);
                 float y = Random.Range(positions[i],positions[i+1]);
@@ -458,13 +458,13 @@ public class MapGenerator : MonoBehaviour
     }
     
     /// <summary>
-    /// Same rule as SetCoals: index rubies per band.
+    /// Same rule as SetCoals: countPerBand rubies per band.
     /// </summary>
-    void SetRubies(int index)
+    void SetRubies(int countPerBand)
     {
         for (int i = 0; i < positions.Length-1; i++)
         {
-            for(int j=0;j<index;j++)
+            for(int j=0;j<countPerBand;j++)
             {
                 float x = Random.Range(xLeft,xRight);
                 float y = Random.Range(positions[i],positions[i+1]);
@@ -508,14 +508,14 @@ public class MapGenerator : MonoBehaviour
     }
     
     /// <summary>
-    /// Same rule as SetCoals: index snakes per band.
+    /// Same rule as SetCoals: countPerBand snakes per band.
     /// </summary>
-    void SetSnakes(int index)
+    void SetSnakes(int countPerBand)
     {
 
         for (int i = 0; i < positions.Length-1; i++)
         {
-            for(int j=0;j<index;j++)
+            for(int j=0;j<countPerBand;j++)
             {
                 float x = Random.Range(xLeft,xRight);
                 float y = Random.Range(positions[i],positions[i+1]);
@@ -559,14 +559,14 @@ public class MapGenerator : MonoBehaviour
     }
 
     /// <summary>
-    /// Places index maps per band, so child order under All Maps follows band order, which the
-    /// mapCount removal in Start depends on.
+    /// Places countPerBand maps per band, so child order under All Maps follows band order, which
+    /// the mapCount removal in Start depends on.
     /// </summary>
-    void SetMaps(int index)
+    void SetMaps(int countPerBand)
     {
         for (int i = 0; i < positions.Length-1; i++)
         {
-            for(int j=0;j<index;j++)
+            for(int j=0;j<countPerBand;j++)
             {
                 float x = Random.Range(xLeft,xRight);
                 float y = Random.Range(positions[i],positions[i+1]);
