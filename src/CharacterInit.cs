@@ -61,23 +61,23 @@ public class CharacterInit : MonoBehaviour {
     {
         // Both models load by the saved unit name; if the resource is missing, Instantiate
         // receives null.
-        Transform Mini = Instantiate(Resources.Load<Transform>("Characters/Down/" + activeCharacter)) as Transform;
-        Mini.SetParent(transform);
+        Transform downModel = Instantiate(Resources.Load<Transform>("Characters/Down/" + activeCharacter));
+        downModel.SetParent(transform);
         // Up is placed first after Down, so it ends as child 0, which the next rebuild checks for
         // a negative scale.
-        Mini.SetAsFirstSibling();
-        Mini.transform.localPosition = new Vector3(0.16f, 0, 0);
-        Mini.transform.localEulerAngles = new Vector3(0, 0, 0);
+        downModel.SetAsFirstSibling();
+        downModel.transform.localPosition = new Vector3(0.16f, 0, 0);
+        downModel.transform.localEulerAngles = new Vector3(0, 0, 0);
 
-        Transform MiniB = Instantiate(Resources.Load<Transform>("Characters/Up/" + activeCharacter)) as Transform;
-        MiniB.SetParent(transform);
-        MiniB.SetAsFirstSibling();
-        MiniB.transform.localPosition = new Vector3(0, 0, 0);
-        MiniB.transform.localEulerAngles = new Vector3(0, 0, 90);
+        Transform upModel = Instantiate(Resources.Load<Transform>("Characters/Up/" + activeCharacter));
+        upModel.SetParent(transform);
+        upModel.SetAsFirstSibling();
+        upModel.transform.localPosition = new Vector3(0, 0, 0);
+        upModel.transform.localEulerAngles = new Vector3(0, 0, 90);
 
         if (isNegative)
         {
-            MiniB.transform.localScale = new Vector3(MiniB.transform.localScale.x, -MiniB.transform.localScale.y, MiniB.transform.localScale.z);
+            upModel.transform.localScale = new Vector3(upModel.transform.localScale.x, -upModel.transform.localScale.y, upModel.transform.localScale.z);
         }
         // Index 0 or below clears the hand sprites instead of loading one; Down and Up use
         // separate sprite folders.

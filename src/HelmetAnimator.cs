@@ -43,42 +43,42 @@ public class HelmetAnimator : MonoBehaviour
         // pulses and fades.
         if (isCursor)
         {
-            Collider2D[] col2 = Physics2D.OverlapCircleAll(this.transform.position, 1f);
+            Collider2D[] colliders = Physics2D.OverlapCircleAll(this.transform.position, 1f);
 
-            for (int i = 0; i < col2.Length; i++)
+            for (int i = 0; i < colliders.Length; i++)
             {
-                if (col2[i].gameObject.tag == "Diamond")
+                if (colliders[i].gameObject.tag == "Diamond")
                 {
-                    col2[i].gameObject.GetComponent<ColorLerpController>().isActive = true;
+                    colliders[i].gameObject.GetComponent<ColorLerpController>().isActive = true;
                 }
-                else if (col2[i].gameObject.tag == "Gold")
+                else if (colliders[i].gameObject.tag == "Gold")
                 {
-                    col2[i].gameObject.GetComponent<ColorLerpController>().isActive = true;
+                    colliders[i].gameObject.GetComponent<ColorLerpController>().isActive = true;
                 }
-                else if (col2[i].gameObject.tag == "Map")
+                else if (colliders[i].gameObject.tag == "Map")
                 {
-                    col2[i].gameObject.GetComponent<ColorLerpController>().isActive = true;
+                    colliders[i].gameObject.GetComponent<ColorLerpController>().isActive = true;
                 }
             }
         }
         else
         {
-            Collider2D[] col2 = Physics2D.OverlapCircleAll(this.transform.position, 7.5f);
+            Collider2D[] colliders = Physics2D.OverlapCircleAll(this.transform.position, 7.5f);
 
-            for (int i = 0; i < col2.Length; i++)
+            for (int i = 0; i < colliders.Length; i++)
             {
                 if (isRadar)
                 {
-                    if (col2[i].gameObject.tag == "Diamond")
+                    if (colliders[i].gameObject.tag == "Diamond")
                     {
-                        col2[i].gameObject.GetComponent<ColorLerpController>().isActive = true;
+                        colliders[i].gameObject.GetComponent<ColorLerpController>().isActive = true;
                     }
                 }
                 else
                 {
-                    if (col2[i].gameObject.tag == "Gold")
+                    if (colliders[i].gameObject.tag == "Gold")
                     {
-                        col2[i].gameObject.GetComponent<ColorLerpController>().isActive = true;
+                        colliders[i].gameObject.GetComponent<ColorLerpController>().isActive = true;
                     }
                 }
 

@@ -3,9 +3,9 @@ using UnityEngine;
 /// <summary>
 /// Subclasses that override Awake must call base.Awake, or instance is never set.
 /// </summary>
-public class Singleton<Instance> : MonoBehaviour where Instance : Singleton<Instance>
+public class Singleton<T> : MonoBehaviour where T : Singleton<T>
 {
-    public static Instance instance;
+    public static T instance;
     public bool isPersistant;
 
     public virtual void Awake()
@@ -16,7 +16,7 @@ public class Singleton<Instance> : MonoBehaviour where Instance : Singleton<Inst
         {
             if (!instance)
             {
-                instance = this as Instance;
+                instance = this as T;
             }
             else
             {
@@ -27,7 +27,7 @@ public class Singleton<Instance> : MonoBehaviour where Instance : Singleton<Inst
         }
         else
         {
-            instance = this as Instance;
+            instance = this as T;
         }
 
     }
