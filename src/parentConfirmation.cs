@@ -109,7 +109,7 @@ public class parentConfirmation : MonoBehaviour {
 				transform.GetChild(0).gameObject.GetComponent<Text>().color = new Color(txtColor.r, txtColor.g , txtColor.b ,fadeValue);
 				transform.GetChild(1).gameObject.GetComponent<Image>().color = new Color(exitColor.r, exitColor.g , exitColor.b ,fadeValue);
 
-				if (fadeValue > 0.99f*1) fadeIn = false; 
+				if (fadeValue > 0.99f) fadeIn = false; 
 			}
 
 			if (fadeOut)
@@ -122,7 +122,7 @@ public class parentConfirmation : MonoBehaviour {
 
 				// Below 0.1 the alpha snaps to 0 and the gate stops updating until init runs
 				// again.
-				if (fadeValue < 0.1f*1) 
+				if (fadeValue < 0.1f) 
 				{ 
 					GetComponent<Image>().color = new Color(bgColor.r, bgColor.g , bgColor.b ,0);
 					transform.GetChild(0).gameObject.GetComponent<Text>().color = new Color(txtColor.r, txtColor.g , txtColor.b ,0);
@@ -146,7 +146,7 @@ public class parentConfirmation : MonoBehaviour {
 
 					if(Input.GetTouch(i).phase == TouchPhase.Moved && i < secondPressPos.Length )
 					{
-						secondPressPos[i] = new Vector2(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y);
+						secondPressPos[i] = Input.GetTouch(i).position;
 						// Runs on every Moved event, so a finger counts as soon as its current
 						// offset from its press point classifies correctly.
 						Swipe(firstPressPos[i],secondPressPos[i],i);
